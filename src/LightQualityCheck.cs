@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LightQualityCheck : MonoBehaviour
+{
+    private void OnEnable()
+    {
+    }
+}
