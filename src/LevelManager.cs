@@ -87,7 +87,7 @@ public class LevelManager : MonoBehaviour
         if (GameObject.FindGameObjectWithTag("Respawn") != null)
         {
             //Respawn player at designated point with proper settings.
-            Killbox.SpawnPlayer();
+            yield return StartCoroutine(Killbox.SpawnPlayer());
 
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             player.GetComponent<PlayerMovement>().enabled = false;

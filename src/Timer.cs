@@ -214,7 +214,7 @@ public class Timer : MonoBehaviour
     /// </summary>
     public string PrintTime()
     {
-        minutes = Mathf.Floor(timerAmount / 60).ToString("00");
+        minutes = Mathf.Floor(timerAmount / 60).ToString("0");
         seconds = (timerAmount % 60).ToString("00");
         totalTime = string.Format("{0:0}:{1:00}", minutes, seconds);
         return totalTime;
@@ -226,7 +226,7 @@ public class Timer : MonoBehaviour
     /// <param name="time"></param>
     public string PrintTime(float time)
     {
-        minutes = Mathf.Floor(time / 60).ToString("00");
+        minutes = Mathf.Floor(time / 60).ToString("0");
         seconds = (time % 60).ToString("00");
         totalTime = string.Format("{0:0}:{1:00}", minutes, seconds);
         return totalTime;
