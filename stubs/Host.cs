@@ -82,8 +82,6 @@ namespace UnityEngine
 
         public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
 
-        public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
-
         /// <summary>
         /// Makes an object of the scene or prefab being built.
         /// </summary>
@@ -171,7 +169,6 @@ namespace UnityEngine
             drawn.Clear();
             Log.Clear();
             Input.axes.Clear();
-            Input.acceleration = Vector3.zero;
             SetScreen(1920, 1080);
             Time.timeScale = 1;
             GUI.color = new Color(1, 1, 1);
@@ -188,6 +185,8 @@ namespace UnityEngine
             Log.Add(line);
             Out?.WriteLine(line);
         }
+
+        internal static void Report(Exception ex) => Write(ex.GetType().Name + ": " + ex.Message);
 
         internal static GameObject Instantiate(Object original)
         {
@@ -220,7 +219,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException ex)
             {
-                Write(ex.InnerException.GetType().Name + ": " + ex.InnerException.Message);
+                Report(ex.InnerException);
             }
         }
 

@@ -54,7 +54,7 @@ namespace UnityEngine.SceneManagement
                 }
                 catch (Exception ex)
                 {
-                    Host.Write(ex.GetType().Name + ": " + ex.Message);
+                    Host.Report(ex);
                 }
             }
         }

@@ -120,12 +120,12 @@ namespace UnityEngine
             get => isEnabled;
             set
             {
-                if (isEnabled != value && awoken && gameObject.activeInHierarchy)
+                bool changed = isEnabled != value;
+                isEnabled = value;
+                if (changed && awoken && gameObject.activeInHierarchy)
                 {
-                    isEnabled = value;
                     Host.Send(this, value ? "OnEnable" : "OnDisable");
                 }
-                isEnabled = value;
             }
         }
     }
@@ -228,7 +228,7 @@ namespace UnityEngine
                 }
                 catch (Exception ex)
                 {
-                    Host.Write(ex.GetType().Name + ": " + ex.Message);
+                    Host.Report(ex);
                     more = false;
                 }
                 if (!more)

@@ -121,7 +121,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static Vector3 acceleration { get; internal set; }
+        public static Vector3 acceleration { get; }
 
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0;
     }
