@@ -21,6 +21,8 @@ public class AudioManager : MonoBehaviour
     public AudioClip[] sceneMusic;
     private int index;
     public AudioSource currentMusic;
+    //Set once the first scene has loaded; Awake has already started its track.
+    private bool firstSceneLoaded;
 
 
     private void OnEnable()
@@ -60,7 +62,11 @@ public class AudioManager : MonoBehaviour
     /// <param name="mode"></param>
     private void StartMusic(Scene scene, LoadSceneMode mode)
     {
-        index++;
+        if (firstSceneLoaded)
+        {
+            index++;
+        }
+        firstSceneLoaded = true;
         PlayCurrentTrack();
     }
 

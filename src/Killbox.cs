@@ -59,7 +59,7 @@ public class Killbox : MonoBehaviour
             FindObjectOfType<PlayerMat>().setMaterial();
             player.GetComponent<Transform>().
                 SetPositionAndRotation(GameObject.FindGameObjectWithTag("Respawn").transform.position +
-                new Vector3(0, 2.5f, 0), new Quaternion(0, 0, 0, 0));
+                new Vector3(0, 2.5f, 0), Quaternion.identity);
         }
 
         //Makes sure there is only one player in the scene

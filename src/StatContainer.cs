@@ -26,9 +26,10 @@ public class StatContainer
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new StatBinder();
-            FileStream file = File.Open(Path.Combine(Application.persistentDataPath, fileName), FileMode.Open);
-            StatManager.manager.container = (StatContainer)bf.Deserialize(file);
-            file.Close();
+            using (FileStream file = File.Open(Path.Combine(Application.persistentDataPath, fileName), FileMode.Open))
+            {
+                StatManager.manager.container = (StatContainer)bf.Deserialize(file);
+            }
         }
     }
 
@@ -52,6 +53,7 @@ public class StatContainer
         {
             File.Delete(Path.Combine(Application.persistentDataPath, fileName));
         }
+        StatManager.manager.container = new StatContainer();
     }
 
     /// <summary>

@@ -78,7 +78,7 @@ public class Timer : MonoBehaviour
         {
             timerAmount -= 1;
             yield return new WaitForSeconds(1);
-            if (timerAmount == 0)
+            if (timerAmount <= 0)
             {
                 isComplete = true;
             }
@@ -215,7 +215,7 @@ public class Timer : MonoBehaviour
     public string PrintTime()
     {
         minutes = Mathf.Floor(timerAmount / 60).ToString("0");
-        seconds = (timerAmount % 60).ToString("00");
+        seconds = Mathf.Floor(timerAmount % 60).ToString("00");
         totalTime = string.Format("{0:0}:{1:00}", minutes, seconds);
         return totalTime;
     }
@@ -227,7 +227,7 @@ public class Timer : MonoBehaviour
     public string PrintTime(float time)
     {
         minutes = Mathf.Floor(time / 60).ToString("0");
-        seconds = (time % 60).ToString("00");
+        seconds = Mathf.Floor(time % 60).ToString("00");
         totalTime = string.Format("{0:0}:{1:00}", minutes, seconds);
         return totalTime;
     }

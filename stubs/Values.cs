@@ -73,6 +73,8 @@ namespace UnityEngine
             this.w = w;
             euler = Vector3.zero;
         }
+
+        public static Quaternion identity => new Quaternion(0, 0, 0, 1);
     }
 
     public struct Color

@@ -66,9 +66,11 @@ public class JobTests : GameTest
         Do("click Music", "click SettingsBack", "click Play", "click Level1", "click Load", "wait 1.1");
         Assert.Equal("Music/Track2", music.clip.name);
         Restart();
+        //The preload scene keeps Track1, which Awake started; the splash gets Track2.
+        music = StatManager.manager.GetComponent<AudioSource>();
+        Assert.Equal("Music/Track1", music.clip.name);
         Do("wait 0.1");
-        //Track1 at the start, Track2 for the preload scene, round again to Track1 for the splash.
-        Assert.Equal("Music/Track1", StatManager.manager.GetComponent<AudioSource>().clip.name);
+        Assert.Equal("Music/Track2", music.clip.name);
     }
 
     [Fact]
@@ -182,7 +184,9 @@ public class JobTests : GameTest
     public void Finish_ShowsTheResults_SavesTheStats_SendsAnalytics_AndUnlocksTheNextLevel()
     {
         ToLevel1();
-        Do("touch Ball Coin1", "touch Ball Coin2", "touch Ball Finish");
+        Do("touch Ball Coin1", "touch Ball Coin2", "touch Bumper Finish");
+        Assert.NotNull(Find("Finish"));
+        Do("touch Ball Finish");
         Assert.Equal("0:02", TextOf("CurrentTime"));
         Assert.Equal("0:02", TextOf("BestTime"));
         Assert.Equal("NEW BEST TIME!", TextOf("BestTimeLabel"));
@@ -203,6 +207,8 @@ public class JobTests : GameTest
         Assert.Equal(2, stat.BestTime);
         Do("wait 6", "click Settings", "click ResetStats");
         Assert.False(File.Exists(Path.Combine(folder, StatContainer.fileName)));
+        Do("click SettingsBack", "click Play", "click Level1");
+        Assert.Equal("0", TextOf("BestTime"));
     }
 
     [Fact]

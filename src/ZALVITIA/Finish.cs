@@ -52,9 +52,9 @@ namespace ZALVITIA
 
                 LevelUnlocker levelUnlocker = GetComponent<LevelUnlocker>();
                 levelUnlocker.unlock();
-            }
 
-            this.gameObject.SetActive(false);
+                this.gameObject.SetActive(false);
+            }
         }
     }
 }
