@@ -52,7 +52,7 @@ public class Timer : MonoBehaviour
     {
         try
         {
-            timeBox.text = "" + PrintTime();
+            timeBox.text = PrintTime();
         }
         catch
         {

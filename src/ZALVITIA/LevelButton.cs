@@ -10,17 +10,17 @@ namespace ZALVITIA {
 
         public void dataLoad()
         {
-            MainMenu m_menu = FindObjectOfType<MainMenu>() as MainMenu;
+            MainMenu m_menu = FindObjectOfType<MainMenu>();
 
             m_menu.onCommand("LevelSelected");
 
 
             Text bestTimeObj = GameObject.FindGameObjectWithTag("BestTime").GetComponent<Text>();
             // Shows 0 when the list is null or no stat matches this level.
-            bestTimeObj.text = "" + 0;
+            bestTimeObj.text = "0";
 
 
-            Timer m_timer = FindObjectOfType<Timer>() as Timer;
+            Timer m_timer = FindObjectOfType<Timer>();
 
             if (StatManager.manager.container.LevelList != null)
             {
@@ -29,23 +29,23 @@ namespace ZALVITIA {
                     // The loop stops at the first matching stat; earlier misses set the text to 0.
                     if (ls.levelID == this.levelIndex)
                     {
-                        bestTimeObj.text = "" + m_timer.PrintTime(ls.BestTime);
+                        bestTimeObj.text = m_timer.PrintTime(ls.BestTime);
                         break;
                     }
                     else
                     {
-                        bestTimeObj.text = "" + 0;
+                        bestTimeObj.text = "0";
                     }
                 }
             }
             else
             {
-                bestTimeObj.text = "" + 0;
+                bestTimeObj.text = "0";
             }
 
             //set load button
 
-            LevelButton lvl  =  GameObject.FindGameObjectWithTag("LoadLevel").GetComponent<LevelButton>() as LevelButton;
+            LevelButton lvl  =  GameObject.FindGameObjectWithTag("LoadLevel").GetComponent<LevelButton>();
             // The shared load button takes this index, so its onClick starts the selected level.
             lvl.levelIndex = this.levelIndex;
         }
