@@ -10,9 +10,9 @@ namespace ZALVITIA {
 
         public void dataLoad()
         {
-            MainMenu m_menu = FindObjectOfType<MainMenu>();
+            MainMenu menu = FindObjectOfType<MainMenu>();
 
-            m_menu.onCommand("LevelSelected");
+            menu.onCommand("LevelSelected");
 
 
             Text bestTimeObj = GameObject.FindGameObjectWithTag("BestTime").GetComponent<Text>();
@@ -20,7 +20,7 @@ namespace ZALVITIA {
             bestTimeObj.text = "0";
 
 
-            Timer m_timer = FindObjectOfType<Timer>();
+            Timer timer = FindObjectOfType<Timer>();
 
             if (StatManager.manager.container.LevelList != null)
             {
@@ -29,7 +29,7 @@ namespace ZALVITIA {
                     // The loop stops at the first matching stat; earlier misses set the text to 0.
                     if (ls.levelID == this.levelIndex)
                     {
-                        bestTimeObj.text = m_timer.PrintTime(ls.BestTime);
+                        bestTimeObj.text = timer.PrintTime(ls.BestTime);
                         break;
                     }
                     else
