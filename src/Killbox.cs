@@ -29,7 +29,7 @@ public class Killbox : MonoBehaviour
     public IEnumerator KillPlayer(GameObject player)
     {
         Debug.Log("Kill Player");
-        GameObject explosion = (GameObject)Instantiate(Resources.Load("explosion"),
+        Instantiate(Resources.Load("explosion"),
             GameObject.FindGameObjectWithTag("Player").transform.position,
             gameObject.transform.rotation);
         Destroy(player.transform.parent.gameObject);

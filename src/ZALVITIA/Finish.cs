@@ -17,7 +17,7 @@ namespace ZALVITIA
                 // player.
                 Destroy(other.gameObject);
 
-                GameObject explosion = (GameObject)Instantiate(Resources.Load("explosion"), GameObject.FindGameObjectWithTag("Player").transform.position, this.gameObject.transform.rotation);
+                Instantiate(Resources.Load("explosion"), GameObject.FindGameObjectWithTag("Player").transform.position, this.gameObject.transform.rotation);
 
                 MainMenu mm = FindObjectOfType<MainMenu>();
                 mm.onCommand("LevelSelected");
