@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using ZALVITIA;
+using static UnityEngine.Host;
 
 /// <summary>
 /// The host's part: the resources and scenes of shared/scenes.md, their wired buttons, and the typed commands.
@@ -230,11 +231,6 @@ public static class Scenes
     }
 
     private static AudioManager Audio() => StatManager.manager.GetComponent<AudioManager>();
-
-    private static GameObject Make(string name, string tag = "Untagged", GameObject parent = null, Vector3 position = default, bool active = true) =>
-        Host.Make(name, tag, parent, position, active);
-
-    private static T Add<T>(GameObject gameObject, bool enabled = true) where T : Component, new() => Host.Add<T>(gameObject, enabled);
 
     /// <summary>
     /// The active object of that name, or null.
