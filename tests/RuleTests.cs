@@ -39,9 +39,7 @@ public class RuleTests : GameTest
     {
         using (FileStream file = File.Create(Path.Combine(folder, StatContainer.fileName)))
         {
-#pragma warning disable SYSLIB0011
             new BinaryFormatter().Serialize(file, new System.Collections.Generic.List<string> { "level" });
-#pragma warning restore SYSLIB0011
         }
         Restart();
         Do("wait 0.1");
